@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+
+namespace Calcurator {
+	/// <summary>
+	/// Application クラスの概要の説明です。
+	/// </summary>
+	public class App {
+		/// <summary>
+		/// Entry point; runs the main form's message loop until that form closes.
+		/// </summary>
+		static void Main() {
+			// ApplicationObitect.Runメソッドを使用して実行
+			Application.Run((Form) (new MainForm()));
+		}
+	}
+}

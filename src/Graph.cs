@@ -104,7 +104,7 @@ namespace Calcurator {
 
 			// Pixel step is AddPoint*Magnification; with AddPoint 1 and Magnification 10 samples
 			// are 10 pixels apart.
-			while(DrawPoint <= DrawArea.Width) {
+			while(DrawPoint <= DrawArea.X + DrawArea.Width) {
 				// The value is truncated to whole pixels, so the y stored beside it is the rounded
 				// value, not the exact result.
 				int GraphPointY = (int)(new Expression(mConvertedExpression).Execute(GraphPointX) * Magnification);

@@ -34,6 +34,19 @@ namespace Calcurator {
 
 		private Point			LastMouseDownPoint;
 
+		private GraphForm(string Expression) {
+			InitializeComponent();
+			this.Expression				= Expression;
+			label_Expression.Text		+= Expression;
+			Axis						= new Axis();
+			Ruled						= new Ruled();
+			Graph						= new Graph(Expression);
+			// The axes cross at the centre of panel1, the plotting rectangle.
+			mOriginPoint				= new Point(panel1.Left + panel1.Width / 2,panel1.Top + panel1.Height / 2);
+			// Run builds the lists that the first paint draws.
+			Run();
+		}
+
 		protected override void Dispose(bool disposing) { 
 			base.Dispose(disposing);
 		}
@@ -248,6 +261,9 @@ namespace Calcurator {
 			if(checkBox_AutoDraw.Checked) Run();
 		}
 
+		private void GraphForm_MouseDown(object sender, MouseEventArgs e) {
+			LastMouseDownPoint		= new Point(e.X,e.Y);
+		}
 		private void GraphForm_MouseUp(object sender, MouseEventArgs e) {
 			if(e.Button == MouseButtons.Left) {
 				// Moves the origin by the drag distance measured from the mouse-down point.

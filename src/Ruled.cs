@@ -85,14 +85,14 @@ namespace Calcurator
 
 
             //目盛りを描く必要のある右辺までループ
-            for (float i = OriginPoint.X; i < DrawArea.Width; i += (Magnification)*(RuledLinePerValue))
+            for (float i = OriginPoint.X; i < DrawArea.X + DrawArea.Width; i += (Magnification)*(RuledLinePerValue))
             {
                 // The first pass sits on the origin itself and is skipped, so no "0" label is
                 // drawn and the label "1" goes to the first step outward.
                 if (i != OriginPoint.X)//原点の位置は飛ばす
                 {
                     //目盛りを描画する範囲を構体に格納する
-                    Point = new RuledLinePoint((int)i, DrawArea.X, (int)i, DrawArea.Width, IncrementValue.ToString(), new Point((int)i, OriginPoint.Y));
+                    Point = new RuledLinePoint((int)i, DrawArea.Y, (int)i, DrawArea.Y + DrawArea.Height, IncrementValue.ToString(), new Point((int)i, OriginPoint.Y));
                     
                     //Ruledを保存するArrayListにその構体を加える
                     RuledDrawPosList.Add(Point);
@@ -113,7 +113,7 @@ namespace Calcurator
                 {
                     // Vertical tick line at x = i, with its label placed on the horizontal axis at
                     // OriginPoint.Y.
-                    Point = new RuledLinePoint((int)i, DrawArea.X, (int)i, DrawArea.Width, IncrementValue.ToString(), new Point((int)i, OriginPoint.Y));
+                    Point = new RuledLinePoint((int)i, DrawArea.Y, (int)i, DrawArea.Y + DrawArea.Height, IncrementValue.ToString(), new Point((int)i, OriginPoint.Y));
                     RuledDrawPosList.Add(Point);
 
                     // Example: with the origin at X = 100 and Magnification 20, ticks fall at 80
@@ -134,7 +134,7 @@ namespace Calcurator
                 {
                     // Horizontal tick line at height i, with its label placed on the vertical axis
                     // at OriginPoint.X.
-                    Point = new RuledLinePoint(DrawArea.Y, (int)i, DrawArea.Height, (int)i, IncrementValue.ToString(), new Point(OriginPoint.X, (int)i));
+                    Point = new RuledLinePoint(DrawArea.X, (int)i, DrawArea.X + DrawArea.Width, (int)i, IncrementValue.ToString(), new Point(OriginPoint.X, (int)i));
                     RuledDrawPosList.Add(Point);
                     IncrementValue += RuledLinePerValue;
                 }
@@ -144,11 +144,11 @@ namespace Calcurator
             IncrementValue = -1;
 
             //上と同じく、今度は逆にループ
-            for (float i = OriginPoint.Y; i < DrawArea.Height; i += (Magnification)*(RuledLinePerValue))
+            for (float i = OriginPoint.Y; i < DrawArea.Y + DrawArea.Height; i += (Magnification)*(RuledLinePerValue))
             {
                 if (i != OriginPoint.Y)
                 {
-                    Point = new RuledLinePoint(DrawArea.Y, (int)i, DrawArea.Height, (int)i, IncrementValue.ToString(), new Point(OriginPoint.X, (int)i));
+                    Point = new RuledLinePoint(DrawArea.X, (int)i, DrawArea.X + DrawArea.Width, (int)i, IncrementValue.ToString(), new Point(OriginPoint.X, (int)i));
                     RuledDrawPosList.Add(Point);
                     IncrementValue -= RuledLinePerValue;
                 }

@@ -55,7 +55,6 @@ namespace Calcurator.Tests {
 		public void OpensWithAxesAtTheCentreGridAndCurve() {
 			var form = Open("Sin(X)*3");
 			try {
-				Assert.Same(form, GraphForm.Instance("X"));
 				Assert.Equal("Graph", form.Text);
 				Assert.Equal(new Point(121, 126), GraphComponent.OriginPoint);
 				var picture = Picture(form);

@@ -17,6 +17,9 @@ namespace Calcurator.Tests {
 		static GraphPoint[] Samples(GraphForm form) {
 			return Ui.Field<ArrayList>(Ui.Field<Graph>(form, "Graph"), "mGraphPointList").Cast<GraphPoint>().ToArray();
 		}
+		static RuledLinePoint[] Ticks(GraphForm form) {
+			return Ui.Field<ArrayList>(Ui.Field<Ruled>(form, "Ruled"), "RuledDrawPosList").Cast<RuledLinePoint>().ToArray();
+		}
 		static void Click(GraphForm form, string button) {
 			Ui.Field<Button>(form, button).PerformClick();
 		}
@@ -73,7 +76,7 @@ namespace Calcurator.Tests {
 		public void GridCoversThePlotAreaWithNumberedTicks() {
 			var form = Open("X");
 			try {
-				var ticks = Ui.Field<ArrayList>(Ui.Field<Ruled>(form, "Ruled"), "RuledDrawPosList").Cast<RuledLinePoint>().ToArray();
+				var ticks = Ticks(form);
 				var vertical = ticks.Where(t => t.StartX == t.EndX).ToArray();
 				var horizontal = ticks.Where(t => t.StartY == t.EndY).ToArray();
 				Assert.Equal(ticks.Length, vertical.Length + horizontal.Length);
@@ -143,8 +146,7 @@ namespace Calcurator.Tests {
 			try {
 				Ui.Field<TrackBar>(form, "Magnification").Value = 20;
 				Assert.Equal(new Point(141, 106), Samples(form)[1].mDrawPoint);
-				var ticks = Ui.Field<ArrayList>(Ui.Field<Ruled>(form, "Ruled"), "RuledDrawPosList").Cast<RuledLinePoint>();
-				Assert.Equal(141, ticks.Single(t => t.SignNumber == "1" && t.StartX == t.EndX).StartX);
+				Assert.Equal(141, Ticks(form).Single(t => t.SignNumber == "1" && t.StartX == t.EndX).StartX);
 			} finally {
 				form.Close();
 			}

@@ -118,8 +118,8 @@ namespace Calcurator {
 					}
 				}
 			} catch {
-				// A malformed formula leaves whatever output was produced so far and skips
-				// flushing the stack.
+				// A malformed formula clears the output, so it evaluates to 0 like any other failure.
+				mConvertedExpression.Clear();
 				return;
 			}
 
@@ -172,9 +172,8 @@ namespace Calcurator {
 						Operand.Push(X.ToString());
 					} else if(Op.Trim() == "Tan") {
 						double Alpha = double.Parse((string)Operand.Pop());
-						// Multiples of pi/2 are rejected, including 0, so Tan(0) also falls to the
-						// catch and yields 0.
-						if((Alpha % (Math.PI/2)) == 0) throw new NotFiniteNumberException();//Tan90度を計算する場合に値の検査
+						// Odd multiples of pi/2 are rejected; 0 and multiples of pi are not.
+						if((Alpha % (Math.PI/2)) == 0 && (Alpha % Math.PI) != 0) throw new NotFiniteNumberException();//Tan90度を計算する場合に値の検査
 						Operand.Push(Math.Tan(Alpha).ToString());
 					} else if(Op.Trim() == "Log") {
 						double Alpha = double.Parse((string)Operand.Pop());

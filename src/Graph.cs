@@ -72,7 +72,7 @@ namespace Calcurator {
 			foreach(GraphPoint CurrentGraphPoint in mGraphPointList) {
 				// No previous point means a new segment starts here, so nothing is drawn from it.
 				if(PreviouslyGraphPoint == GraphPoint.Empty) {//現在の値が最初の値の状態
-					if(CurrentGraphPoint == GraphPoint.Empty) {//最初の値がブレークの状態（1つもない状態）
+					if(mShowGraphPoint && CurrentGraphPoint != GraphPoint.Empty) {//最初の値の座標を描画する（ブレークは除く）
 						g.DrawString("("+CurrentGraphPoint.mGraphPointX+","+CurrentGraphPoint.mGraphPointY+")",mFont,mBrush,CurrentGraphPoint.mDrawPoint.X,CurrentGraphPoint.mDrawPoint.Y);
 					}
 					PreviouslyGraphPoint = CurrentGraphPoint;

@@ -18,6 +18,7 @@ namespace Calcurator.Tests {
 		[InlineData("Sin(Pi/2)", 1)]
 		[InlineData("Cos(0)", 1)]
 		[InlineData("Tan(Pi/4)", 1)]
+		[InlineData("Tan(0)+X", 2.5)]
 		[InlineData("Log(e)", 1)]
 		[InlineData("Root(16)", 4)]
 		[InlineData("Abs(Minus(3))", 3)]

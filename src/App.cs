@@ -9,8 +9,8 @@ namespace Calcurator {
 		/// Entry point; runs the main form's message loop until that form closes.
 		/// </summary>
 		static void Main() {
-			// ApplicationObitect.Runメソッドを使用して実行
-			Application.Run((Form) (new MainForm()));
+			// Application.Runメソッドを使用して実行
+			Application.Run(new MainForm());
 		}
 	}
 }

@@ -9,13 +9,13 @@ namespace Calcurator {
 	public partial class GraphForm : Form {
 		private static GraphForm mInstance				= null;
 
-		private System.Windows.Forms.Label		label1;
+		private System.Windows.Forms.Label		label_Magnification;
 		private System.Windows.Forms.Label		label_Expression;
 		private System.Windows.Forms.TextBox	AddPoint;
-		private System.Windows.Forms.Panel		panel2;
-		private System.Windows.Forms.Button		button1;
-		private System.Windows.Forms.Label		label5;
-		private System.Windows.Forms.Panel		panel1;
+		private System.Windows.Forms.Panel		panel_Setting;
+		private System.Windows.Forms.Button		button_Draw;
+		private System.Windows.Forms.Label		label_AddPoint;
+		private System.Windows.Forms.Panel		panel_DrawArea;
 		private System.Windows.Forms.Button		button_right;
 		private System.Windows.Forms.Button		button_left;
 		private System.Windows.Forms.Button		button_down;
@@ -41,8 +41,8 @@ namespace Calcurator {
 			Axis						= new Axis();
 			Ruled						= new Ruled();
 			Graph						= new Graph(Expression);
-			// The axes cross at the centre of panel1, the plotting rectangle.
-			mOriginPoint				= new Point(panel1.Left + panel1.Width / 2,panel1.Top + panel1.Height / 2);
+			// The axes cross at the centre of panel_DrawArea, the plotting rectangle.
+			mOriginPoint				= new Point(panel_DrawArea.Left + panel_DrawArea.Width / 2,panel_DrawArea.Top + panel_DrawArea.Height / 2);
 			// Run builds the lists that the first paint draws.
 			Run();
 		}
@@ -53,19 +53,19 @@ namespace Calcurator {
 
 		private void InitializeComponent() {
 			this.Magnification = new System.Windows.Forms.TrackBar();
-			this.label1 = new System.Windows.Forms.Label();
+			this.label_Magnification = new System.Windows.Forms.Label();
 			this.label_Expression = new System.Windows.Forms.Label();
 			this.AddPoint = new System.Windows.Forms.TextBox();
-			this.panel2 = new System.Windows.Forms.Panel();
+			this.panel_Setting = new System.Windows.Forms.Panel();
 			this.checkBox_ShowGraphPoint = new System.Windows.Forms.CheckBox();
 			this.checkBox_AutoDraw = new System.Windows.Forms.CheckBox();
 			this.button_down = new System.Windows.Forms.Button();
 			this.button_up = new System.Windows.Forms.Button();
 			this.button_right = new System.Windows.Forms.Button();
 			this.button_left = new System.Windows.Forms.Button();
-			this.label5 = new System.Windows.Forms.Label();
-			this.button1 = new System.Windows.Forms.Button();
-			this.panel1 = new System.Windows.Forms.Panel();
+			this.label_AddPoint = new System.Windows.Forms.Label();
+			this.button_Draw = new System.Windows.Forms.Button();
+			this.panel_DrawArea = new System.Windows.Forms.Panel();
 			// 
 			// Magnification
 			// 
@@ -76,11 +76,11 @@ namespace Calcurator {
 			this.Magnification.Value = 10;
 			this.Magnification.ValueChanged += new System.EventHandler(this.Magnification_ValueChanged);
 			// 
-			// label1
+			// label_Magnification
 			// 
-			this.label1.Location = new System.Drawing.Point(4, 36);
-			this.label1.Size = new System.Drawing.Size(34, 16);
-			this.label1.Text = "倍率";
+			this.label_Magnification.Location = new System.Drawing.Point(4, 36);
+			this.label_Magnification.Size = new System.Drawing.Size(34, 16);
+			this.label_Magnification.Text = "倍率";
 			// 
 			// label_Expression
 			// 
@@ -95,20 +95,20 @@ namespace Calcurator {
 			this.AddPoint.Size = new System.Drawing.Size(38, 19);
 			this.AddPoint.Text = "1.0";
 			// 
-			// panel2
+			// panel_Setting
 			// 
-			this.panel2.Controls.Add(this.checkBox_ShowGraphPoint);	//座標表示	
-			this.panel2.Controls.Add(this.checkBox_AutoDraw);		//自動描画	
-			this.panel2.Controls.Add(this.button_down);
-			this.panel2.Controls.Add(this.button_up);
-			this.panel2.Controls.Add(this.button_right);
-			this.panel2.Controls.Add(this.button_left);
-			this.panel2.Controls.Add(this.AddPoint);
-			this.panel2.Controls.Add(this.label1);
-			this.panel2.Controls.Add(this.Magnification);
-			this.panel2.Controls.Add(this.label5);
-			this.panel2.Location = new System.Drawing.Point(0, 238);
-			this.panel2.Size = new System.Drawing.Size(240, 56);
+			this.panel_Setting.Controls.Add(this.checkBox_ShowGraphPoint);	//座標表示	
+			this.panel_Setting.Controls.Add(this.checkBox_AutoDraw);		//自動描画	
+			this.panel_Setting.Controls.Add(this.button_down);
+			this.panel_Setting.Controls.Add(this.button_up);
+			this.panel_Setting.Controls.Add(this.button_right);
+			this.panel_Setting.Controls.Add(this.button_left);
+			this.panel_Setting.Controls.Add(this.AddPoint);
+			this.panel_Setting.Controls.Add(this.label_Magnification);
+			this.panel_Setting.Controls.Add(this.Magnification);
+			this.panel_Setting.Controls.Add(this.label_AddPoint);
+			this.panel_Setting.Location = new System.Drawing.Point(0, 238);
+			this.panel_Setting.Size = new System.Drawing.Size(240, 56);
 			// 
 			// checkBox_ShowGraphPoint
 			// 
@@ -156,33 +156,33 @@ namespace Calcurator {
 			this.button_left.Text = "←";
 			this.button_left.Click += new System.EventHandler(this.button_left_Click);
 			// 
-			// label5
+			// label_AddPoint
 			// 
-			this.label5.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
-			this.label5.Location = new System.Drawing.Point(6, 16);
-			this.label5.Size = new System.Drawing.Size(29, 18);
-			this.label5.Text = "増分";
+			this.label_AddPoint.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
+			this.label_AddPoint.Location = new System.Drawing.Point(6, 16);
+			this.label_AddPoint.Size = new System.Drawing.Size(29, 18);
+			this.label_AddPoint.Text = "増分";
 			// 
-			// button1
+			// button_Draw
 			// 
-			this.button1.Location = new System.Drawing.Point(191, 0);
-			this.button1.Size = new System.Drawing.Size(49, 20);
-			this.button1.Text = "描画";
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.button_Draw.Location = new System.Drawing.Point(191, 0);
+			this.button_Draw.Size = new System.Drawing.Size(49, 20);
+			this.button_Draw.Text = "描画";
+			this.button_Draw.Click += new System.EventHandler(this.button_Draw_Click);
 			// 
-			// panel1
+			// panel_DrawArea
 			// 
-			this.panel1.Location = new System.Drawing.Point(7, 21);
-			this.panel1.Size = new System.Drawing.Size(229, 211);
-			this.panel1.Visible = false;
+			this.panel_DrawArea.Location = new System.Drawing.Point(7, 21);
+			this.panel_DrawArea.Size = new System.Drawing.Size(229, 211);
+			this.panel_DrawArea.Visible = false;
 			// 
 			// GraphForm
 			//
 			this.ClientSize = new System.Drawing.Size(240, 294);
-			this.Controls.Add(this.panel2);
-			this.Controls.Add(this.panel1);
+			this.Controls.Add(this.panel_Setting);
+			this.Controls.Add(this.panel_DrawArea);
 			this.Controls.Add(this.label_Expression);
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.button_Draw);
 			this.MinimizeBox = false;
 			this.Text   = "Graph";
 			this.Paint += new PaintEventHandler(this.OnPaint);
@@ -200,7 +200,7 @@ namespace Calcurator {
 			return mInstance;
 		}
 
-		private void button1_Click(object sender, EventArgs e) {
+		private void button_Draw_Click(object sender, EventArgs e) {
 			Run();
 		}
 		private void OnPaint(object sender, PaintEventArgs e) {
@@ -236,8 +236,8 @@ namespace Calcurator {
 			if(!float.TryParse(AddPoint.Text,out Value) || Value <= 0) return false;
 			GraphComponent.AddPoint				= Value;
 			GraphComponent.Magnification		= Magnification.Value;
-			// panel1 is hidden and serves only to define the plotting rectangle.
-			GraphComponent.DrawArea				= panel1.Bounds;
+			// panel_DrawArea is hidden and serves only to define the plotting rectangle.
+			GraphComponent.DrawArea				= panel_DrawArea.Bounds;
 			GraphComponent.OriginPoint			= mOriginPoint;
 			Graph.ShowGraphPoint				= checkBox_ShowGraphPoint.Checked;
 			return true;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Xunit;
 
 namespace Calcurator.Tests {
-	// The plot area, panel1, is (7,21) 229x211, so the origin starts at (121,126).
+	// The plot area, panel_DrawArea, is (7,21) 229x211, so the origin starts at (121,126).
 	public class GraphFormTests {
 		static GraphForm Open(string formula) {
 			var form = GraphForm.Instance(formula);
@@ -100,7 +100,7 @@ namespace Calcurator.Tests {
 				Ui.Field<TrackBar>(form, "Magnification").Value = 20;
 				Click(form, "button_up");
 				Toggle(form, "checkBox_ShowGraphPoint");
-				Click(form, "button1");
+				Click(form, "button_Draw");
 				Assert.Equal(new GraphPoint(new Point(161, 96), 2, 2), Samples(form)[1]);
 				Assert.True(Ui.Field<Graph>(form, "Graph").ShowGraphPoint);
 			} finally {
@@ -114,7 +114,7 @@ namespace Calcurator.Tests {
 			try {
 				int before = Samples(form).Length;
 				Ui.Field<TextBox>(form, "AddPoint").Text = "0.5";
-				Click(form, "button1");
+				Click(form, "button_Draw");
 				Assert.Equal(0.5f, GraphComponent.AddPoint);
 				Assert.Equal(new GraphPoint(new Point(126, 121), 0.5f, 0.5f), Samples(form)[1]);
 				Assert.Equal(2 * before - 2, Samples(form).Length);
@@ -131,7 +131,7 @@ namespace Calcurator.Tests {
 				var plot = Ui.Field<ArrayList>(graph, "mGraphPointList");
 				foreach(var text in new[] { "abc", "0", "-1" }) {
 					Ui.Field<TextBox>(form, "AddPoint").Text = text;
-					Click(form, "button1");
+					Click(form, "button_Draw");
 					Assert.Equal(1f, GraphComponent.AddPoint);
 					Assert.Same(plot, Ui.Field<ArrayList>(graph, "mGraphPointList"));
 				}
